@@ -9,12 +9,76 @@ using System.Diagnostics;
 using AmaCheck.Utility.CSVUtility;
 using AmaCheck.Common;
 using AmaCheck.Utility;
+using AmaCheck.UI;
 using Newtonsoft.Json.Linq;
 
 namespace AmaCheck
 {
     public partial class MainForm : Form
     {
+        public bool done = false;
+        private UpdateControls updateControlsHandler = new UpdateControls();
+
+        /// <summary>
+        /// Opens on the store saved as COUNTRY, Japan when none is saved, with the stored settings.
+        /// </summary>
+        public MainForm()
+        {
+            InitializeComponent();
+
+            if (GlobalData.modifyRegistry.Read("COUNTRY") == "us")
+            {
+                checkBox_us.Checked = true;
+                GlobalData.amazonType = Common.amazon_type.AMAZON_COM;
+                crifanLibAmazon.constAmazonDomainUrl = "http://www.amazon.com";
+            }
+            else
+            {
+                checkBox_jp.Checked = true;
+                GlobalData.amazonType = Common.amazon_type.AMAZON_CO_JP;
+                crifanLibAmazon.constAmazonDomainUrl = "http://www.amazon.co.jp";
+            }
+            crifanLibAmazon.RefreshURL();
+            SettingForm.ReadSettings();
+        }
+
+        /// <summary>
+        /// Clears the shared lists and the views, then loads the current store's products into the
+        /// ASIN grid, the product list and the recommended list.
+        /// </summary>
+        public void RefreshControlData()
+        {
+            GlobalData.ClearGlobaData();
+            dataGrid_asin.Rows.Clear();
+            dataGridView_seller.Rows.Clear();
+
+            DBUtility.retrieveProductInfoList(ref GlobalData.amazonProductDic);
+            DataTypeConverter.appendProductInfo(GlobalData.amazonProductDic, ref GlobalData.productInfoList, ref GlobalData.productInfoDic);
+            DataTypeConverter.appendAsinInfo(GlobalData.amazonProductDic, ref GlobalData.asinInfoList);
+            updateControlsHandler.UpdateAsinListView(dataGrid_asin, GlobalData.asinInfoList);
+            UpdateControls.UpdateProductListView_changeData(olvMain, GlobalData.productInfoList);
+
+            DBUtility.retrieveRecommendProductInfoList(ref GlobalData.recommendSellerProductList);
+            DataTypeConverter.GetRecommendProductList_UI(GlobalData.recommendSellerProductList, GlobalData.productInfoDic, ref GlobalData.remcomendSellerProduct_UI_List, GlobalData.amazonType);
+            UpdateControls.UpdateRecommendProductListView(olvMain_recom_product, GlobalData.remcomendSellerProduct_UI_List);
+        }
+
+        public void InitializeControlData()
+        {
+            tabControl.Enabled = true;
+            fetchToolStripMenuItem.Enabled = true;
+            RefreshControlData();
+        }
+
+        /// <summary>
+        /// Disables the lists and the fetch; settings, payment and help stay usable.
+        /// </summary>
+        public void DisableAllControl()
+        {
+            tabControl.Enabled = false;
+            fetchToolStripMenuItem.Enabled = false;
+        }
+
         /// <summary>
         /// Writes the list view as CSV in display order, skipping the image column in both header
         /// and rows so the column counts match. SubItems[j] assumes each item's sub-items align

@@ -17,6 +17,7 @@ namespace AmaCheck.Common
         public static string MAIN_GRID_HEADER_ID = "ID";
         public static string MAIN_GRID_HEADER_ASIN = "ASIN";
         public static string MAIN_GRID_HEADER_IMG = "画像";
+        public static string MSG_IMAGE = "画像";
         public static string MAIN_GRID_HEADER_PRODUCT_NAME = "商品名";
         public static string MAIN_GRID_HEADRE_FBA = "FBA数";
         public static string MAIN_GRID_HEADER_INV = "在庫数";

@@ -5,8 +5,9 @@ using System.Windows.Forms;
 using System.Diagnostics;
 
 using AmaCheck.Common;
+using AmaCheck.UI;
 using AmaCheck.Core;
-using crifanLibAmazon;
+using static crifanLibAmazon;
 
 namespace AmaCheck.Utility
 {

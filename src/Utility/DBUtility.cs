@@ -1,10 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using config = fenleliaLibAmazon.config;
+using config = crifanLibAmazon.config;
 using System.Data.SQLite;
 using AmaCheck.Common;
-using fenleliaLibAmazon;
+using static crifanLibAmazon;
 
 namespace AmaCheck.Utility
 {
@@ -725,6 +725,7 @@ namespace AmaCheck.Utility
 
                             DateTime now = DateTime.Now;
                             DateTime registDay = Convert.ToDateTime(productInfo.create_date).AddDays(productInfo.fetch_period);
+                            productInfo.isFinished = now > registDay;
 
                             retrieveProductDetailInfo(productInfo.asin, productInfo.country, ref productInfo);
                             retrieveAllSellerInfoListByAsin(productInfo.asin, productInfo.country, out productInfo.sellerInfo);

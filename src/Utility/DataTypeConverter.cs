@@ -1,8 +1,9 @@
 using AmaCheck.Common;
+using Message = AmaCheck.Common.Message;
 using AmaCheck.Core;
 using AmaCheck.UI;
 using BrightIdeasSoftware;
-using crifanLibAmazon;
+using static crifanLibAmazon;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -3,6 +3,7 @@ using System.Threading;
 using System.Diagnostics;
 using System;
 using AmaCheck.Common;
+using Message = AmaCheck.Common.Message;
 
 namespace AmaCheck.Utility
 {

@@ -1,5 +1,6 @@
 using System;
 using AmaCheck.Common;
+using AmaCheck.UI;
 using System.Web;
 using System.Windows.Forms;
 using Newtonsoft.Json;

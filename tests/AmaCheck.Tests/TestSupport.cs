@@ -1,0 +1,166 @@
+using System;
+using System.Collections.Generic;
+using System.Data.SQLite;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using AmaCheck;
+using AmaCheck.Common;
+using AmaCheck.Utility;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace AmaCheck.Tests
+{
+    /// <summary>
+    /// Starts the program as Program.Start does, behind the licence check, on a fresh database and
+    /// a copy of the stand-in's data file, with the stand-in server on a free loopback port.
+    /// </summary>
+    public abstract class ProgramTest : IDisposable
+    {
+        protected readonly StandIn.Server standIn;
+        protected readonly string storeFile;
+        protected readonly string folder;
+        protected MainForm form;
+        public readonly List<string> answeredTexts = new List<string>();
+
+        protected ProgramTest()
+        {
+            folder = Path.Combine(Path.GetTempPath(), "amacheck-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            storeFile = Path.Combine(folder, "store.json");
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "store.json"), storeFile);
+
+            string registry = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".mono/registry/CurrentUser/software/microsoft");
+            Directory.CreateDirectory(Path.Combine(registry, "fbamanager"));
+            Directory.CreateDirectory(Path.Combine(registry, "internet explorer"));
+            File.Delete(Path.Combine(registry, "fbamanager", "values.xml"));
+            File.Delete(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "AmaCheck.db"));
+
+            int port = FreePort();
+            standIn = new StandIn.Server(port, storeFile);
+            standIn.Start();
+            Environment.SetEnvironmentVariable("STANDIN_BASE_URL", "http://127.0.0.1:" + port);
+            GlobalData.japan_enable = GlobalData.america_enable = false;
+        }
+
+        /// <summary>Starts the program, acknowledging the expired-trial notice as a person would.</summary>
+        protected MainForm StartProgram()
+        {
+            Answer(DialogResult.OK, () => form = Program.Start());
+            return form;
+        }
+
+        /// <summary>Starts the program and lets the test record a payment, so the controls open as after paying.</summary>
+        protected MainForm StartPaid()
+        {
+            StartProgram();
+            standIn.RecordPayment(GlobalData.user_email, "2026/12/01");
+            new PayPalUtility(form).CheckPayPalStatus();
+            Pump(() => form.Controls.Find("tabControl", true)[0].Enabled);
+            return form;
+        }
+
+        public void Dispose()
+        {
+            GlobalData.catchPool.Cancel();
+            if (form != null)
+            {
+                form.FormClosing -= (FormClosingEventHandler)Delegate.CreateDelegate(typeof(FormClosingEventHandler), form, "MainForm_closing");
+                form.Dispose();
+            }
+            standIn.Stop();
+        }
+
+        protected static int FreePort()
+        {
+            var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
+        }
+
+        protected static void Pump(Func<bool> done, int seconds = 60)
+        {
+            DateTime end = DateTime.Now.AddSeconds(seconds);
+            while (!done())
+            {
+                Assert.True(DateTime.Now < end, "timed out");
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(10);
+            }
+        }
+
+        /// <summary>
+        /// Runs action; each question box it shows is answered with the given button, and each file
+        /// dialog with fileName, as a person would.
+        /// </summary>
+        protected void Answer(DialogResult answer, Action action, string fileName = null)
+        {
+            Timer timer = new Timer { Interval = 50 };
+            timer.Tick += (s, e) =>
+            {
+                foreach (Form open in Application.OpenForms.Cast<Form>().ToList())
+                {
+                    if (open.GetType().Name == "MessageBoxForm")
+                    {
+                        FieldInfo text = open.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+                        answeredTexts.Add((string)text.GetValue(open));
+                        open.DialogResult = answer;
+                        open.Close();
+                    }
+                    else if (open.GetType().Name == "DialogForm" && fileName != null)
+                    {
+                        Controls(open).OfType<ComboBox>().First(c => c.Name == "" || c.Visible).Text = fileName;
+                        Controls(open).OfType<Button>().First(b => b.Text.Replace("&", "") == "Open" || b.Text.Replace("&", "") == "Save").PerformClick();
+                    }
+                }
+            };
+            timer.Start();
+            try
+            {
+                action();
+            }
+            finally
+            {
+                timer.Stop();
+                timer.Dispose();
+            }
+        }
+
+        private static IEnumerable<Control> Controls(Control parent)
+        {
+            foreach (Control child in parent.Controls)
+            {
+                yield return child;
+                foreach (Control grandChild in Controls(child))
+                    yield return grandChild;
+            }
+        }
+
+        /// <summary>Calls one of the main window's event handlers, as its control would.</summary>
+        protected void Click(string handler, object sender = null, EventArgs args = null)
+        {
+            MethodInfo method = typeof(MainForm).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Public);
+            method.Invoke(form, new object[] { sender ?? form, args ?? EventArgs.Empty });
+        }
+
+        protected T Field<T>(string name)
+        {
+            return (T)typeof(MainForm).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Public).GetValue(form);
+        }
+
+        protected static void Execute(string sql)
+        {
+            using (SQLiteConnection conn = new SQLiteConnection(crifanLibAmazon.config.DataSource))
+            using (SQLiteCommand cmd = new SQLiteCommand(sql, conn))
+            {
+                conn.Open();
+                cmd.ExecuteNonQuery();
+            }
+        }
+    }
+}
