@@ -681,10 +681,10 @@ namespace AmaCheck
 
         private void btn_extractAsin_start_Click(object sender, EventArgs e)
         {
-            // Splits on CRLF, so the list can contain empty strings from blank lines or a trailing
-            // line break; they are passed on as they are.
+            // Splits on CRLF, or LF as Mono's text box types it, so the list can contain empty
+            // strings from blank lines or a trailing line break; they are passed on as they are.
             string sellerIdStr = textBoxSeller.Text;
-            string[] bundleStr = { "\r\n" };
+            string[] bundleStr = { "\r\n", "\n" };
             string[] sellerIdArray = sellerIdStr.Split(bundleStr, StringSplitOptions.None);
             List<string> sellerIdList = new List<string>(sellerIdArray);
 

@@ -23,9 +23,10 @@ namespace AmaCheck
         /// </summary>
         public static MainForm Start()
         {
+            string folder = Path.GetDirectoryName(typeof(Program).Assembly.Location);
             GlobalData.Initialize();
-            crifanLibAmazon.config.DataSource = "Data Source=" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "AmaCheck.db");
-            CreateTables(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "schema.sql"));
+            crifanLibAmazon.config.DataSource = "Data Source=" + Path.Combine(folder, "AmaCheck.db");
+            CreateTables(Path.Combine(folder, "schema.sql"));
 
             MainForm form = new MainForm();
             CheckLicence(form);

@@ -8,6 +8,7 @@ using System.Windows.Forms;
 using AmaCheck;
 using AmaCheck.Common;
 using AmaCheck.Utility;
+using Microsoft.Win32;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -31,25 +32,32 @@ namespace AmaCheck.Tests
             folder = Path.Combine(Path.GetTempPath(), "amacheck-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(folder);
             storeFile = Path.Combine(folder, "store.json");
-            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "store.json"), storeFile);
+            File.Copy(Path.Combine(Path.GetDirectoryName(typeof(ProgramTest).Assembly.Location), "store.json"), storeFile);
 
-            string registry = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".mono/registry/CurrentUser/software/microsoft");
-            Directory.CreateDirectory(Path.Combine(registry, "fbamanager"));
-            Directory.CreateDirectory(Path.Combine(registry, "internet explorer"));
-            File.Delete(Path.Combine(registry, "fbamanager", "values.xml"));
-            File.Delete(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "AmaCheck.db"));
+            using (RegistryKey settings = Registry.CurrentUser.CreateSubKey("Software\\Microsoft\\FBAManager\\"))
+            {
+                foreach (string name in settings.GetValueNames())
+                    settings.DeleteValue(name);
+            }
+            Registry.CurrentUser.CreateSubKey("SOFTWARE\\Microsoft\\Internet Explorer\\").Close();
+            File.Delete(Path.Combine(Path.GetDirectoryName(typeof(Program).Assembly.Location), "AmaCheck.db"));
 
             int port = FreePort();
             standIn = new StandIn.Server(port, storeFile);
             standIn.Start();
             Environment.SetEnvironmentVariable("STANDIN_BASE_URL", "http://127.0.0.1:" + port);
             GlobalData.japan_enable = GlobalData.america_enable = false;
+            GlobalData.descBeforeDays = GlobalData.defualt_descBeforeDays;
+            GlobalData.fetchPeriod = GlobalData.defualt_fetchPeriod;
+            GlobalData.isDownloadImage = GlobalData.defualt_isDownloadImage;
+            GlobalData.user_email = string.Empty;
         }
 
         /// <summary>Starts the program, acknowledging the expired-trial notice as a person would.</summary>
         protected MainForm StartProgram()
         {
             Answer(DialogResult.OK, () => form = Program.Start());
+            form.Show();
             return form;
         }
 
@@ -59,7 +67,7 @@ namespace AmaCheck.Tests
             StartProgram();
             standIn.RecordPayment(GlobalData.user_email, "2026/12/01");
             new PayPalUtility(form).CheckPayPalStatus();
-            Pump(() => form.Controls.Find("tabControl", true)[0].Enabled);
+            Pump(() => Field<TabControl>("tabControl").Enabled);
             return form;
         }
 
@@ -67,10 +75,7 @@ namespace AmaCheck.Tests
         {
             GlobalData.catchPool.Cancel();
             if (form != null)
-            {
-                form.FormClosing -= (FormClosingEventHandler)Delegate.CreateDelegate(typeof(FormClosingEventHandler), form, "MainForm_closing");
                 form.Dispose();
-            }
             standIn.Stop();
         }
 
@@ -153,14 +158,36 @@ namespace AmaCheck.Tests
             return (T)typeof(MainForm).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Public).GetValue(form);
         }
 
-        protected static void Execute(string sql)
+        /// <summary>Runs SQL with the values bound as @p0, @p1, ...</summary>
+        protected static void Execute(string sql, params object[] values)
         {
             using (SQLiteConnection conn = new SQLiteConnection(crifanLibAmazon.config.DataSource))
             using (SQLiteCommand cmd = new SQLiteCommand(sql, conn))
             {
+                for (int i = 0; i < values.Length; i++)
+                    cmd.Parameters.AddWithValue("@p" + i, values[i]);
                 conn.Open();
                 cmd.ExecuteNonQuery();
             }
+        }
+
+        protected static string Day(int daysAgo)
+        {
+            return DateTime.Now.AddDays(-daysAgo).ToString("yyyy/MM/dd");
+        }
+
+        /// <summary>Stores a product of the current day with its sellers, as a fetch does.</summary>
+        protected static AmazonProductInfo StoreProduct(string asin, string title, string country, params crifanLibAmazon.productSellerInfo[] sellers)
+        {
+            AmazonProductInfo product = new AmazonProductInfo { asin = asin, title = title, cartCost = "1980", rank = 100, reviewNumber = 3, country = country, create_date = Day(0) };
+            product.sellerInfo = new List<crifanLibAmazon.productSellerInfo>(sellers);
+            Assert.True(DBUtility.upgradeProductAndSellerInfo(product));
+            return product;
+        }
+
+        protected static crifanLibAmazon.productSellerInfo Seller(string id, int fba, int inv)
+        {
+            return new crifanLibAmazon.productSellerInfo { id = id, name = "店" + id, price = 1980, fba = fba, inv = inv, feedback = "95%" };
         }
     }
 }
