@@ -117,10 +117,13 @@ namespace AmaCheck.Tests
                         open.DialogResult = answer;
                         open.Close();
                     }
-                    else if (open.GetType().Name == "DialogForm" && fileName != null)
+                    else if (fileName != null && open != form)
                     {
-                        Controls(open).OfType<ComboBox>().First(c => c.Name == "" || c.Visible).Text = fileName;
-                        Controls(open).OfType<Button>().First(b => b.Text.Replace("&", "") == "Open" || b.Text.Replace("&", "") == "Save").PerformClick();
+                        Button openOrSave = Controls(open).OfType<Button>().FirstOrDefault(b => b.Text.Replace("&", "") == "Open" || b.Text.Replace("&", "") == "Save");
+                        if (openOrSave == null)
+                            continue;
+                        Controls(open).OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = fileName;
+                        openOrSave.PerformClick();
                     }
                 }
             };
