@@ -71,19 +71,17 @@ namespace StandIn
             listener.Start();
             new Thread(() =>
             {
-                while (listener.IsListening)
+                try
                 {
-                    try
+                    while (true)
                     {
                         HttpListenerContext context = listener.GetContext();
                         ThreadPool.QueueUserWorkItem(_ => Answer(context));
                     }
-                    catch (HttpListenerException)
-                    {
-                    }
-                    catch (ObjectDisposedException)
-                    {
-                    }
+                }
+                catch (Exception)
+                {
+                    // The listener was closed by Stop.
                 }
             }) { IsBackground = true }.Start();
         }

@@ -76,7 +76,7 @@ namespace AmaCheck.Tests
             Timer stopper = new Timer { Interval = 100 };
             stopper.Tick += (s, e) =>
             {
-                if (GlobalData.productInfoList.All(p => p.Status == Message.MSG_FINISH_FETCH))
+                if (AsinGrid[8, 0].Value.Equals(Message.MSG_FINISH_FETCH) && AsinGrid[8, 1].Value.Equals(Message.MSG_FINISH_FETCH))
                 {
                     stopper.Stop();
                     Assert.False(Field<ToolStripMenuItem>("statCatchInvToolStripMenuItem").Enabled);

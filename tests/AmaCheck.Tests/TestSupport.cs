@@ -152,13 +152,22 @@ namespace AmaCheck.Tests
         /// <summary>Calls one of the main window's event handlers, as its control would.</summary>
         protected void Click(string handler, object sender = null, EventArgs args = null)
         {
-            MethodInfo method = typeof(MainForm).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Public);
-            method.Invoke(form, new object[] { sender ?? form, args ?? EventArgs.Empty });
+            Call(form, handler, sender ?? form, args ?? EventArgs.Empty);
+        }
+
+        protected static void Call(object owner, string method, params object[] args)
+        {
+            owner.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Public).Invoke(owner, args);
         }
 
         protected T Field<T>(string name)
         {
-            return (T)typeof(MainForm).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Public).GetValue(form);
+            return Field<T>(form, name);
+        }
+
+        protected static T Field<T>(object owner, string name)
+        {
+            return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Public).GetValue(owner);
         }
 
         /// <summary>Runs SQL with the values bound as @p0, @p1, ...</summary>
