@@ -15,6 +15,7 @@ namespace AmaCheck.UI
             //
             this.label_product.Dock = System.Windows.Forms.DockStyle.Top;
             this.label_product.Height = 100;
+            this.label_product.UseMnemonic = false;
             //
             // listView_seller
             //

@@ -14,7 +14,6 @@ namespace AmaCheck.Tests
 {
     public class FetchTests : ProgramTest
     {
-        private DataGridView AsinGrid { get { return Field<DataGridView>("dataGrid_asin"); } }
         private DataGridView SellerGrid { get { return Field<DataGridView>("dataGridView_seller"); } }
 
         /// <summary>Registers the ASINs as the seller tab's "add to ASIN list" does, and loads them.</summary>

@@ -14,7 +14,6 @@ namespace AmaCheck.Tests
 {
     public class MainFormTests : ProgramTest
     {
-        private DataGridView AsinGrid { get { return Field<DataGridView>("dataGrid_asin"); } }
         private ObjectListView ProductList { get { return Field<ObjectListView>("olvMain"); } }
 
         private MainForm StartWithProducts()

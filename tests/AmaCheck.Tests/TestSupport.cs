@@ -160,6 +160,8 @@ namespace AmaCheck.Tests
             owner.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Public).Invoke(owner, args);
         }
 
+        protected DataGridView AsinGrid { get { return Field<DataGridView>("dataGrid_asin"); } }
+
         protected T Field<T>(string name)
         {
             return Field<T>(form, name);
