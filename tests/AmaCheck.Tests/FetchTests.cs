@@ -139,6 +139,30 @@ namespace AmaCheck.Tests
         }
 
         [Fact]
+        public void StopEndsTheSellerFetchBeforeItsLastSeller()
+        {
+            StartPaid();
+            Field<TextBox>("textBoxSeller").Text = string.Join("\r\n", Enumerable.Repeat("UNKNOWNSELLER", 30)) + "\r\nA1JPSELLER01";
+            Timer stopper = new Timer { Interval = 500 };
+            stopper.Tick += (s, e) =>
+            {
+                stopper.Stop();
+                Click("btn_stop_seller_product_asin_Click");
+            };
+
+            Answer(DialogResult.Yes, () =>
+            {
+                stopper.Start();
+                Click("btn_extractAsin_start_Click");
+            });
+
+            Assert.Equal(2, GlobalData.isCatchAsinFromSeller);
+            Assert.False(GlobalData.sellerProductCatch.isAlive());
+            Assert.Equal(1, SellerGrid.RowCount);
+            Assert.True(Field<Button>("btn_extractAsin_start").Enabled);
+        }
+
+        [Fact]
         public void SellersWithTheSameIdAreMergedBySummingStock()
         {
             StartPaid();
