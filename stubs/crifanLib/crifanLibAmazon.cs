@@ -103,7 +103,7 @@ public class crifanLibAmazon
         if (categories != null)
         {
             foreach (HtmlNode category in categories)
-                bestRank.categoryList.Add(new categoryInfo { name = WebUtility.HtmlDecode(category.InnerText).Trim() });
+                bestRank.categoryList.Add(new categoryInfo { name = nodeText(category, ".") });
         }
         rankList.Add(bestRank);
         return rankList;
@@ -145,7 +145,7 @@ public class crifanLibAmazon
 
             productSellerInfo seller = new productSellerInfo();
             seller.id = sellerIdOf(sellerLink.GetAttributeValue("href", ""));
-            seller.name = WebUtility.HtmlDecode(sellerLink.InnerText).Trim();
+            seller.name = nodeText(sellerLink, ".");
             seller.price = toInt(digitsOf(nodeText(offer, ".//*[@class='olpOfferPrice']")));
             seller.feedback = nodeText(offer, ".//*[@class='olpSellerFeedback']");
             seller.fba = offerText.Contains(HTMLParsingKey.IS_FBA_PRODCUT_CHECK_KEY) || offerText.Contains(HTMLParsingKey.IS_FBA_PRODCUT_CHECK_KEY2)
