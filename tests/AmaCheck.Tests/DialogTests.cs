@@ -17,7 +17,7 @@ namespace AmaCheck.Tests
         {
             StoreProduct("B00JPTEST01", "ボトル", "jp", Seller("S1", 1, 4), Seller("S2", 0, 6));
             Execute("insert into product_detail (asin, cartCost, reviewNumber, rank, update_date, country) values ('B00JPTEST01', '2100', 2, 250, @p0, 'jp')", Day(2));
-            Execute("insert into seller_detail (seller_id, asin, price, inv, fba, reg_date, country) values ('S1', 'B00JPTEST01', '2100', 10, 1, @p0, 'jp')", Day(2));
+            StoreSellerDay("S1", "B00JPTEST01", 10, 2);
             form.RefreshControlData();
         }
 

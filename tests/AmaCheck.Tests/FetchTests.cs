@@ -102,8 +102,7 @@ namespace AmaCheck.Tests
             Register("B00JPTEST01");
             foreach (int[] day in new[] { new[] { 3, 20 }, new[] { 2, 9 }, new[] { 1, 15 } })
             {
-                Execute("insert into seller_detail (seller_id, asin, price, inv, fba, reg_date, country) values ('A1JPSELLER01', 'B00JPTEST01', '1980', @p0, 1, @p1, 'jp')",
-                    day[1], Day(day[0]));
+                StoreSellerDay("A1JPSELLER01", "B00JPTEST01", day[1], day[0]);
             }
 
             FetchChecked();
@@ -187,7 +186,7 @@ namespace AmaCheck.Tests
             int[] newestFirst = { 5, 8, 10, 3, 6 };
             for (int i = 0; i < newestFirst.Length; i++)
             {
-                Execute("insert into seller_detail (seller_id, asin, price, inv, fba, reg_date, country) values ('S1', 'A', '1', @p0, 1, @p1, 'jp')", newestFirst[i], Day(i));
+                StoreSellerDay("S1", "A", newestFirst[i], i);
             }
 
             Assert.Equal(8, DBUtility.retrieveSellerDecreaseInfo("A", "jp", Day(10), "S1"));

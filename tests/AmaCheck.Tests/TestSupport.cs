@@ -16,13 +16,12 @@ using Xunit;
 namespace AmaCheck.Tests
 {
     /// <summary>
-    /// Starts the program as Program.Start does, behind the licence check, on a fresh database and
-    /// a copy of the stand-in's data file, with the stand-in server on a free loopback port.
+    /// Starts the program as Program.Start does, behind the licence check, on a fresh database, with
+    /// the stand-in server and its data file on a free loopback port.
     /// </summary>
     public abstract class ProgramTest : IDisposable
     {
         protected readonly StandIn.Server standIn;
-        protected readonly string storeFile;
         protected readonly string folder;
         protected MainForm form;
         public readonly List<string> answeredTexts = new List<string>();
@@ -31,8 +30,6 @@ namespace AmaCheck.Tests
         {
             folder = Path.Combine(Path.GetTempPath(), "amacheck-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(folder);
-            storeFile = Path.Combine(folder, "store.json");
-            File.Copy(Path.Combine(Path.GetDirectoryName(typeof(ProgramTest).Assembly.Location), "store.json"), storeFile);
 
             using (RegistryKey settings = Registry.CurrentUser.CreateSubKey("Software\\Microsoft\\FBAManager\\"))
             {
@@ -43,7 +40,7 @@ namespace AmaCheck.Tests
             File.Delete(Path.Combine(Path.GetDirectoryName(typeof(Program).Assembly.Location), "AmaCheck.db"));
 
             int port = FreePort();
-            standIn = new StandIn.Server(port, storeFile);
+            standIn = new StandIn.Server(port, Path.Combine(Path.GetDirectoryName(typeof(ProgramTest).Assembly.Location), "store.json"));
             standIn.Start();
             Environment.SetEnvironmentVariable("STANDIN_BASE_URL", "http://127.0.0.1:" + port);
             GlobalData.japan_enable = GlobalData.america_enable = false;
@@ -197,6 +194,13 @@ namespace AmaCheck.Tests
             product.sellerInfo = new List<crifanLibAmazon.productSellerInfo>(sellers);
             Assert.True(DBUtility.upgradeProductAndSellerInfo(product));
             return product;
+        }
+
+        /// <summary>Stores a seller's stock of a product on an earlier day, as that day's fetch did.</summary>
+        protected static void StoreSellerDay(string sellerId, string asin, int inv, int daysAgo)
+        {
+            Execute("insert into seller_detail (seller_id, asin, price, inv, fba, reg_date, country) values (@p0, @p1, '1980', @p2, 1, @p3, 'jp')",
+                sellerId, asin, inv, Day(daysAgo));
         }
 
         protected static crifanLibAmazon.productSellerInfo Seller(string id, int fba, int inv)
