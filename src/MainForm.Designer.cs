@@ -624,8 +624,8 @@ namespace AmaCheck
             }
             else
             {
-                string xx = e.CellValue1.ToString();
-                string yy = e.CellValue2.ToString();
+                string xx = Convert.ToString(e.CellValue1);
+                string yy = Convert.ToString(e.CellValue2);
                 e.SortResult = xx.CompareTo(yy);
             }
             e.Handled = true;

@@ -48,6 +48,7 @@ namespace AmaCheck.Tests
             Assert.True(Compare("asinDatagrid_sort_compare", 5, "980", "1200") < 0);
             Assert.True(Compare("asinDatagrid_sort_compare", 0, "10", "9") > 0);
             Assert.True(Compare("asinDatagrid_sort_compare", 2, "B00B", "B00A") > 0);
+            Assert.True(Compare("asinDatagrid_sort_compare", 9, null, "30") < 0);
         }
     }
 }
