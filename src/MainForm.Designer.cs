@@ -517,9 +517,9 @@ namespace AmaCheck
                     var r2 = float.TryParse(value2_str, out ol);
                     if (r1 || r2)
                     {
-                        if (value1_str == string.Empty) value1_str = "0";
+                        if (!r1) value1_str = "0";
                         value1_int = (int)float.Parse(value1_str);
-                        if (value2_str == string.Empty) value2_str = "0";
+                        if (!r2) value2_str = "0";
                         value2_int = (int)float.Parse(value2_str);
                         e.SortResult = value1_int.CompareTo(value2_int);
                         e.Handled = true;
@@ -616,8 +616,8 @@ namespace AmaCheck
             {
                 float ol = 0;
                 float oll = 0;
-                var r1 = float.TryParse(e.CellValue1.ToString(), out ol);
-                var r2 = float.TryParse(e.CellValue2.ToString(), out oll);
+                var r1 = float.TryParse(Convert.ToString(e.CellValue1), out ol);
+                var r2 = float.TryParse(Convert.ToString(e.CellValue2), out oll);
                 if (r1 || r2)
                     e.SortResult = ol.CompareTo(oll);
 

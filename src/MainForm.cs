@@ -877,7 +877,8 @@ namespace AmaCheck
         {
             string clickColumnName = string.Empty;
 
-            clickColumnName = this.olvMain_recom_product.Columns[e.ColumnIndex].Text;
+            if (e.ColumnIndex >= 0)
+                clickColumnName = this.olvMain_recom_product.Columns[e.ColumnIndex].Text;
 
             int column_index = 0;
             if (this.olvMain_recom_product.SelectedItems == null || this.olvMain_recom_product.SelectedItems.Count == 0 )

@@ -80,6 +80,9 @@ namespace AmaCheck.Common
             this.m_fbaCount = other.m_fbaCount;
             this.m_invAmt = other.m_invAmt;
             this.m_cartCost = other.m_cartCost;
+            this.m_category = other.m_category;
+            this.m_rank = other.m_rank;
+            this.m_review = other.m_review;
             this.m_decrease1 = other.m_decrease1;
             this.m_decrease2 = other.m_decrease2;
             this.m_updateDate = other.m_updateDate;

@@ -72,9 +72,8 @@ namespace AmaCheck.Utility
 
             catchList = new List<CatchUtility>();
             // With one worker, nPerVolWork equals the list size, so all ASINs go to a single
-            // thread and the remainder list is empty. An empty asinList makes nPerVolWork 0, and
-            // the division below throws.
-            nPerVolWork = (int)Math.Ceiling((double)asinList.Count / (double)nWorkCount);
+            // thread and the remainder list is empty. An empty asinList starts no worker.
+            nPerVolWork = Math.Max(1, (int)Math.Ceiling((double)asinList.Count / (double)nWorkCount));
             // get full work byte
             int nFullByte = asinList.Count / nPerVolWork;
 
@@ -158,7 +157,7 @@ namespace AmaCheck.Utility
                     }
 
                     catchList = new List<CatchUtility>();
-                    nPerVolWork = (int)Math.Ceiling((double)asinList.Count / (double)nWorkCount);
+                    nPerVolWork = Math.Max(1, (int)Math.Ceiling((double)asinList.Count / (double)nWorkCount));
                     // get full work byte
                     int nFullByte = asinList.Count / nPerVolWork;
 

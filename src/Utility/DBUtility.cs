@@ -897,7 +897,7 @@ namespace AmaCheck.Utility
             string sqlstr = "SELECT s.id, s.name, sd.price, sd.fba, sd.inv, sd.reg_date \n" +
              " FROM seller s, seller_detail sd , \n" +
             "  (SELECT max(update_date) as reg_date FROM product WHERE asin = @asin and country=@country ) b \n " +
-             " WHERE s.id = sd.seller_id  \n" +
+             " WHERE s.id = sd.seller_id AND s.country = sd.country \n" +
              " AND sd.asin = @asin  \n" +
              " and sd.country = @country \n" +
              " AND sd.reg_date = b.reg_date order by sd.reg_date desc";
@@ -939,7 +939,7 @@ namespace AmaCheck.Utility
         {
             string sqlstr = "SELECT s.id, s.name, sd.price, sd.fba, sd.inv, sd.reg_date " +
             " FROM seller s, seller_detail sd " +
-            " WHERE s.id = sd.seller_id " +
+            " WHERE s.id = sd.seller_id AND s.country = sd.country " +
             " AND sd.asin = @asin" +
             " AND sd.country = @country" +
             " AND sd.reg_date = (SELECT max(update_date) as reg_date FROM product WHERE asin = @asin AND country = @country )";

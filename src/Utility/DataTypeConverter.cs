@@ -56,20 +56,19 @@ namespace AmaCheck.Utility
                 nProductInfo.FbaCount = szFbaCount;
                 nProductInfo.InvAmt = szInventory;
 
-                // This status is overwritten right after by the finished check, so it never
-                // survives to the row.
+                // A product with no FBA seller says so, unless its period has finished.
                 if(int.Parse(szFbaCount) ==0)
                 {
                     nProductInfo.Status = Message.MSG_NO_HAVE_SELLER;
                 }
 
-                // Finished products show the period-finished message and all others get an empty
-                // status.
+                // Finished products show the period-finished message and the others with an FBA
+                // seller get an empty status.
                 if(amazonProductDic[strKey].isFinished)
                 {
                     nProductInfo.Status = Message.MSG_FINISH_ACQUISITION_PERIOD;
                 }
-                else
+                else if(int.Parse(szFbaCount) != 0)
                 {
                     nProductInfo.Status = "";
                 }

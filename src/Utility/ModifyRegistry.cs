@@ -10,7 +10,7 @@ namespace AmaCheck.Utility
     {
         bool showError = false;
         string subKey = "Software\\Microsoft\\FBAManager\\";
-        RegistryKey baseRegistryKey = Registry.LocalMachine;
+        RegistryKey baseRegistryKey = Registry.CurrentUser;
 
         public bool ShowError
         {
@@ -146,10 +146,11 @@ namespace AmaCheck.Utility
         {
             try
             {
-                RegistryKey rk = Registry.CurrentUser.CreateSubKey(subKey);
-                if (rk == null) return true;
+                using (RegistryKey rk = Registry.CurrentUser.OpenSubKey(subKey, true))
+                {
+                    if (rk == null) return true;
                     rk.DeleteValue(KeyName);
-                if (rk != null) rk.Close();
+                }
                 return true;
             }
             catch (Exception e) { 
@@ -161,10 +162,11 @@ namespace AmaCheck.Utility
         {
             try
             {
-                RegistryKey rk = Registry.CurrentUser.CreateSubKey(l_subkey);
-                if (rk == null) return true;
+                using (RegistryKey rk = Registry.CurrentUser.OpenSubKey(l_subkey, true))
+                {
+                    if (rk == null) return true;
                     rk.DeleteValue(KeyName);
-                if (rk != null) rk.Close();
+                }
                 return true;
             }
             catch (Exception e)
@@ -181,7 +183,7 @@ namespace AmaCheck.Utility
             {
                 RegistryKey rk = baseRegistryKey;
                 RegistryKey sk1 = rk.OpenSubKey(subKey);
-                if (sk1 != null) rk.DeleteSubKeyTree(subKey);
+                if (sk1 != null) { sk1.Close(); rk.DeleteSubKeyTree(subKey); }
                 return true;
             }
             catch (Exception e){ 
@@ -195,9 +197,11 @@ namespace AmaCheck.Utility
             try
             {
                 RegistryKey rk = baseRegistryKey;
-                RegistryKey sk1 = rk.OpenSubKey(subKey);
-                if (sk1 != null) return sk1.SubKeyCount;
-                else return 0;
+                using (RegistryKey sk1 = rk.OpenSubKey(subKey))
+                {
+                    if (sk1 != null) return sk1.SubKeyCount;
+                    else return 0;
+                }
             }
             catch (Exception e) { 
                 ShowErrorMessage(e, "Retriving subkeys of " + subKey); return 0; 
@@ -209,9 +213,11 @@ namespace AmaCheck.Utility
             try
             {
                 RegistryKey rk = baseRegistryKey;
-                RegistryKey sk1 = rk.OpenSubKey(subKey);
-                if (sk1 != null) return sk1.ValueCount;
-                else return 0;
+                using (RegistryKey sk1 = rk.OpenSubKey(subKey))
+                {
+                    if (sk1 != null) return sk1.ValueCount;
+                    else return 0;
+                }
             }
             catch (Exception e) { ShowErrorMessage(e, "Retriving keys of " + subKey); return 0; }
         }

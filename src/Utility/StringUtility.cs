@@ -16,8 +16,8 @@ namespace AmaCheck.Utility
             ori = ori.Replace("     ", " ");
             ori = ori.Trim();
             int nIdx01 = ori.IndexOf(first);
-            int nIdx02 = ori.IndexOf(second);
             if (nIdx01 < 0) { return string.Empty; }
+            int nIdx02 = ori.IndexOf(second, nIdx01 + first.Length);
             if (nIdx02 < 0)
             {
                 nIdx02 = ori.Length;

@@ -93,6 +93,14 @@ namespace AmaCheck.Tests
             Assert.True(Field<ToolStripMenuItem>("statCatchInvToolStripMenuItem").Enabled);
             Assert.DoesNotContain(GlobalData.productInfoList, p => p.Status == Message.MSG_NON_FINISH_ACQUISITION_PERIOD);
             Assert.Equal("2980", AsinGrid[4, 1].Value);
+
+            // The day's pass with no ASIN left starts no worker and waits for the stop.
+            GlobalData.isFinished_catch_all_asin = false;
+            stopper = new Timer { Interval = 100 };
+            stopper.Tick += (s, e) => { stopper.Stop(); GlobalData.catchPool.Cancel(); };
+            stopper.Start();
+            GlobalData.catchPool.Start_catch_all(Field<ObjectListView>("olvMain"), Field<ObjectListView>("olvMain_recom_product"), AsinGrid, new List<ASINInfo>());
+            Assert.True(GlobalData.isFinished_catch_all_asin);
         }
 
         [Fact]

@@ -184,6 +184,24 @@ namespace AmaCheck.Tests
         }
 
         [Fact]
+        public void RightClickOnTheRecommendedListTakesTheProductOrTheSeller()
+        {
+            StartWithProducts();
+            Field<TabControl>("tabControl").SelectedTab = Field<TabPage>("tabPage_recommend");
+            ObjectListView recommended = Field<ObjectListView>("olvMain_recom_product");
+            recommended.Items[0].Selected = true;
+
+            Click("olvMainRecommend_rclick", recommended, new CellRightClickEventArgs { ColumnIndex = -1 });
+            Assert.Equal("B00JPTEST01", Field<string>("recommend_asin"));
+            Assert.Null(Field<string>("recommend_sellerID"));
+            Field<ContextMenuStrip>("contextMenuStrip_recom_product").Close();
+
+            Click("olvMainRecommend_rclick", recommended, new CellRightClickEventArgs { ColumnIndex = 1 });
+            Assert.Equal("S1", Field<string>("recommend_sellerID"));
+            Field<ContextMenuStrip>("contextMenuStrip_recom_seller").Close();
+        }
+
+        [Fact]
         public void ClosingHidesToTheTrayAndDoubleClickRestores()
         {
             StartWithProducts();

@@ -45,8 +45,10 @@ namespace AmaCheck.Tests
             Assert.True(Compare("SellerProductGrid_compare", 5, "100-200", "50") > 0);
             Assert.True(Compare("SellerProductGrid_compare", 5, "980", "1200") < 0);
             Assert.True(Compare("SellerProductGrid_compare", 3, "apple", "Banana") < 0);
+            Assert.True(Compare("SellerProductGrid_compare", 5, "n/a", "980") < 0);
             Assert.True(Compare("asinDatagrid_sort_compare", 5, "980", "1200") < 0);
             Assert.True(Compare("asinDatagrid_sort_compare", 0, "10", "9") > 0);
+            Assert.True(Compare("asinDatagrid_sort_compare", 4, null, "1980") < 0);
             Assert.True(Compare("asinDatagrid_sort_compare", 2, "B00B", "B00A") > 0);
             Assert.True(Compare("asinDatagrid_sort_compare", 9, null, "30") < 0);
         }
